@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Head : BaseClass
+{
+	/// <summary>
+	/// Empty; the head is driven from MyPlayer.
+	/// </summary>
+	private void DoUpdate()
+	{
+	}
+}
