@@ -97,6 +97,7 @@ public class Game : BaseClass
 		{
 			MenuManager.thumbnailPath = null;
 			Everyplay.StartRecording();
+			StartCoroutine(CoThumbs());
 			started = true;
 
 			MenuManager.instance.ShowScreen("Hud");

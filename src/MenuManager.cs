@@ -191,6 +191,7 @@ public class MenuManager : BaseClass
 				AdBuddizBinding.SetAndroidPublisherKey("YOUR_ADBUDDIZ_ANDROID_PUBLISHER_KEY");
 				AdBuddizBinding.CacheAds();
 
+				banner = new GoogleMobileAdBanner(droidAdMob);
 				bannerVisible = true;
 			}
 
