@@ -19,6 +19,8 @@ public class MenuTests : GameTest
 		Assert.Equal(corner.x, MyPlayer.instance.btnUp.tc.position.x, 3);
 		Assert.Equal(corner.y, MyPlayer.instance.btnUp.tc.position.y, 3);
 		Assert.False(Find("Game Center").activeSelf);
+		Assert.Equal("Background", Find("Hills").GetComponent<SpriteRenderer>().sortingLayerName);
+		Assert.Equal("+60.0", Find("FPS").GetComponent<TextMesh>().text);
 		Assert.Equal(55, Game.parts.Count);
 		Load();
 		EngineHost.Run(1);

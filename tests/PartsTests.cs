@@ -31,10 +31,9 @@ public class PartsTests : GameTest
 		Assert.NotSame(Game.instance.rowSpawner.original, row);
 		Assert.All(row.blocks, b => Assert.Same(row.tc, b.tc.parent));
 		Assert.All(row.belts, b => Assert.Same(row.tc, b.tc.parent));
-		AudioSource go = Find("Go Sound").GetComponent<AudioSource>();
 		Load();
 		EngineHost.Run(.95f);
-		go = Find("Go Sound").GetComponent<AudioSource>();
+		AudioSource go = Find("Go Sound").GetComponent<AudioSource>();
 		Assert.False(go.isPlaying);
 		EngineHost.Run(.1f);
 		Assert.True(go.isPlaying);

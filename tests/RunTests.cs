@@ -108,6 +108,7 @@ public class RunTests : GameTest
 		float x = Runner.position.x;
 		EngineHost.Run(3);
 		int rows = (int)Mathf.Floor(Runner.position.x / 1.28f) - (int)Mathf.Floor(x / 1.28f);
+		Assert.True(Game.instance.score > 0);
 		Assert.Equal(rows / 4, Game.instance.score);
 		Assert.Equal(Game.instance.score.ToString(), Game.instance.scoreText.text);
 	}

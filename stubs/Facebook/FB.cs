@@ -32,7 +32,6 @@ public static class FB
 {
 	static Action onInit;
 	public static Facebook.IFacebook facebook { get; private set; }
-	public static bool IsInitialized { get { return facebook != null; } }
 
 	public static void Init(Action onInitComplete)
 	{

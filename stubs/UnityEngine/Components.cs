@@ -61,8 +61,8 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit;
-		public int cleared;
-		public void ClearParticles() { cleared++; }
+		// No particles are simulated: there are none to clear.
+		public void ClearParticles() { }
 	}
 
 	// An orthographic camera looking along +z.
