@@ -199,7 +199,7 @@ namespace UnityEngine
 				float angle = worldAngle;
 				SetParent(value);
 				position = world;
-				localAngle = angle - (value == null ? 0 : value.worldAngle);
+				eulerAngles = new Vector3(0, 0, angle);
 			}
 		}
 
