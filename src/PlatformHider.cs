@@ -7,11 +7,11 @@ public class PlatformHider : BaseClass
 	public bool hideOnDroid;
 	
 	/// <summary>
-	/// Only hideOnDroid is read, and only once, on Awake.
+	/// Read only once, on Awake.
 	/// </summary>
 	void Awake ()
 	{
-		if (hideOnDroid)
+		if ((hideOnDroid && Application.platform == RuntimePlatform.Android) || (hideOniOS && Application.platform == RuntimePlatform.IPhonePlayer))
 		{
 			gc.SetActive(false);
 		}

@@ -22,8 +22,10 @@ public class MenuTests : GameTest
 		Assert.Equal("Background", Find("Hills").GetComponent<SpriteRenderer>().sortingLayerName);
 		Assert.Equal("+60.0", Find("FPS").GetComponent<TextMesh>().text);
 		Assert.Equal(55, Game.parts.Count);
+		EngineHost.SetEditor(true);
 		Load();
 		EngineHost.Run(1);
+		Assert.True(Find("Game Center").activeSelf);
 		Assert.Equal(55, Game.parts.Count);
 		Assert.Single(EngineHost.objects, g => g.GetComponent<MusicManager>() != null);
 		Assert.True(MusicManager.instance.audio.isPlaying);

@@ -12,6 +12,7 @@ namespace UnityEngine
 		public static int targetFrameRate = 60;
 		public static bool isEditor { get; internal set; }
 		public static bool isPlaying { get { return true; } }
+		public static RuntimePlatform platform { get { return isEditor ? RuntimePlatform.WindowsEditor : RuntimePlatform.Android; } }
 
 		// A 1 x 1 transparent PNG: the stand-in renders nothing.
 		internal static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
@@ -26,6 +27,8 @@ namespace UnityEngine
 			Console.WriteLine("[Device] screenshot " + filename);
 		}
 	}
+
+	public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android }
 
 	public static class QualitySettings
 	{
