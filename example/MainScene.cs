@@ -170,7 +170,7 @@ public static class MainScene
 		// Scenery.
 		GameObject hills = Make("Hills", null, 0, 3, 5);
 		Picture(hills);
-		hills.AddComponent<Parallax>().scale = new Vector2(1.5f, 1);
+		hills.AddComponent<Parallax>().scale = new Vector2(.5f, 1);
 		ChangeSortingLayer layer = hills.AddComponent<ChangeSortingLayer>();
 		layer.layer = "Background";
 		layer.order = -10;

@@ -16,6 +16,6 @@ public class Parallax : BaseClass
 	{
 		// Scale 1 keeps the layer fixed to the world; 0 pins it to the camera; in between gives
 		// depth.
-		tc.position = startPos + new Vector3(camTrans.position.x * scale.x - camTrans.position.x, camTrans.position.y * scale.y - camTrans.position.y, 0);
+		tc.position = startPos + new Vector3(camTrans.position.x - camTrans.position.x * scale.x, camTrans.position.y - camTrans.position.y * scale.y, 0);
 	}
 }
