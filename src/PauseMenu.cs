@@ -24,15 +24,18 @@ public class PauseMenu : BaseClass
 	{
 		// Waits one frame after activation before setting speed and playing.
 		yield return 0;
-		anim.speed = 1 / Time.timeScale;
 		if (anim != null)
-		anim.Play(clip);	
+		{
+			anim.speed = 1 / Time.timeScale;
+			anim.Play(clip);
+		}
 	}
 	public void Hide()
 	{
         Time.timeScale = 1;
 		gc.SetActive(false);
 		btnPause.SetActive(true);
+		if (anim != null)
 		anim.speed = 1;
 		Everyplay.ResumeRecording();
 	}
