@@ -47,7 +47,7 @@ public class MyPlayer : ButtonHandler
 		if(dead)
 		{
 			// The death tumble eases the body and head toward fixed resting poses each frame.
-			tc.position = Vector3.Lerp(tc.position, new Vector3(tc.position.x, .12f, tc.position.y), Time.deltaTime * 8f);
+			tc.position = Vector3.Lerp(tc.position, new Vector3(tc.position.x, .12f, tc.position.z), Time.deltaTime * 8f);
 			
 			head.tc.localPosition = Vector3.Lerp(head.tc.localPosition, new Vector3(1.4f, 1f, 0), Time.deltaTime * 6f);
 			
@@ -182,7 +182,7 @@ public class MyPlayer : ButtonHandler
 		}
 		else
 		{
-			tc.position = Vector3.Lerp(tc.position, new Vector3(tc.position.x, .12f, tc.position.y), Time.deltaTime * 8f);
+			tc.position = Vector3.Lerp(tc.position, new Vector3(tc.position.x, .12f, tc.position.z), Time.deltaTime * 8f);
 			// Off a belt the head sits length + 2 above the body.
 			head.tc.position = tc.position + new Vector3(0, length + 2f, 0);
 		}
