@@ -67,8 +67,7 @@ public class PartsTests : GameTest
 		foreach(string file in Directory.GetFiles(".", "screenshot*.png"))
 			File.Delete(file);
 		EngineHost.SetEditor(false);
-		Boot();
-		Tap(480, 320);
+		StartRun();
 		EngineHost.Run(2.5f);
 		Assert.Empty(Directory.GetFiles(".", "screenshot*.png"));
 	}

@@ -8,8 +8,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void PlayStartsTheRunAndTheWorldFollows()
 	{
-		Boot();
-		Tap(480, 320);
+		StartRun();
 		Assert.Equal("Hud", MenuManager.instance.currentScreen);
 		Assert.True(Said("[Everyplay] start recording"));
 		Assert.Null(MenuManager.thumbnailPath);
