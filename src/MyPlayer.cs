@@ -51,13 +51,13 @@ public class MyPlayer : ButtonHandler
 			
 			head.tc.localPosition = Vector3.Lerp(head.tc.localPosition, new Vector3(1.4f, 1f, 0), Time.deltaTime * 6f);
 			
-			float ceq = head.tc.eulerAngles.z;
-			while(ceq > 0) ceq -= 360;
-			head.tc.eulerAngles = Vector3.Lerp(new Vector3(0, 0, ceq), new Vector3(0, 0, -80), Time.deltaTime * 6f);
+			float angleZ = head.tc.eulerAngles.z;
+			while(angleZ > 0) angleZ -= 360;
+			head.tc.eulerAngles = Vector3.Lerp(new Vector3(0, 0, angleZ), new Vector3(0, 0, -80), Time.deltaTime * 6f);
 			
-			ceq = tc.eulerAngles.z;
-			while(ceq > 0) ceq -= 360;
-			tc.eulerAngles = Vector3.Lerp(new Vector3(0, 0, ceq), new Vector3(0, 0, -10), Time.deltaTime * 6f);
+			angleZ = tc.eulerAngles.z;
+			while(angleZ > 0) angleZ -= 360;
+			tc.eulerAngles = Vector3.Lerp(new Vector3(0, 0, angleZ), new Vector3(0, 0, -10), Time.deltaTime * 6f);
 			
 			neck.gc.SetActive(false);
 			return;
