@@ -36,7 +36,7 @@ public class PauseMenu : BaseClass
 		gc.SetActive(false);
 		btnPause.SetActive(true);
 		if (anim != null)
-		anim.speed = 1;
+			anim.speed = 1;
 		Everyplay.ResumeRecording();
 	}
 }
